@@ -55,6 +55,11 @@ namespace CheckPrint.Tests
 			Find("txtPW").Text=pw;
 		}
 
+		private string Entries()
+		{
+			return Find("txtReceiver").Text+"|"+Find("txtMoney").Text+"|"+Find("txtUseFor").Text+"|"+Find("txtPW").Text;
+		}
+
 		// Clicks the button and returns what the Excel stand-in listed
 		private string Click(string button)
 		{
@@ -94,15 +99,13 @@ namespace CheckPrint.Tests
 			File.WriteAllText(sConfigure,"<NewDataSet><Table><txtReceiver>甲公司</txtReceiver><txtMoney>100.00</txtMoney>"
 				+"<txtUseFor>货款</txtUseFor><txtPW>1234</txtPW></Table></NewDataSet>");
 			ShowForm();
-			Assert.AreEqual("甲公司|100.00|货款|1234",
-				Find("txtReceiver").Text+"|"+Find("txtMoney").Text+"|"+Find("txtUseFor").Text+"|"+Find("txtPW").Text);
+			Assert.AreEqual("甲公司|100.00|货款|1234",Entries());
 			form.Dispose();
 
 			// A file with no table leaves the entries empty
 			File.WriteAllText(sConfigure,"<NewDataSet />");
 			ShowForm();
-			Assert.AreEqual("|||",
-				Find("txtReceiver").Text+"|"+Find("txtMoney").Text+"|"+Find("txtUseFor").Text+"|"+Find("txtPW").Text);
+			Assert.AreEqual("|||",Entries());
 		}
 
 		[Test]
