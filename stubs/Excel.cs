@@ -49,8 +49,6 @@ namespace Excel
 
 	public class Workbooks
 	{
-		private System.Collections.ArrayList open = new System.Collections.ArrayList();
-
 		public Workbook Open(string Filename,
 			object option1 = null, object option2 = null, object option3 = null, object option4 = null,
 			object option5 = null, object option6 = null, object option7 = null, object option8 = null,
@@ -59,14 +57,12 @@ namespace Excel
 		{
 			if(!System.IO.File.Exists(Filename))
 				throw new System.Runtime.InteropServices.COMException("'" + Filename + "' could not be found.");
-			Workbook book = new Workbook(Filename);
-			open.Add(book);
-			return book;
+			return new Workbook(Filename);
 		}
 
+		// Nothing is kept open: what was written lives only in the Workbook objects
 		public void Close()
 		{
-			open.Clear();
 		}
 	}
 
