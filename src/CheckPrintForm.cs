@@ -348,11 +348,11 @@ namespace CheckPrint
 				MessageBox.Show("安装Excel2003或以上版本,才能运行本软件,本机尚未安装,不能使用!\r\n感谢您选择本公司软件!","使用提示");
 				return;
 			}
-			Excel.Workbook myWorkbook=myExcel.Workbooks.Open(
-				sFilePath, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing);
-			Excel.Worksheet myWorksheet=(Excel.Worksheet)myWorkbook.Sheets[1];
 			try
 			{
+				Excel.Workbook myWorkbook=myExcel.Workbooks.Open(
+					sFilePath, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing, Nothing);
+				Excel.Worksheet myWorksheet=(Excel.Worksheet)myWorkbook.Sheets[1];
 				// The date is written even when NoPrintDate is checked; only the template choice
 				// differs.
 				myWorksheet.Cells[22,7]=this.dateTimePicker1.Value;
