@@ -29,8 +29,8 @@ namespace CheckPrint
 		private System.Windows.Forms.CheckBox NoPrintDate;
 		private System.Windows.Forms.PictureBox pictureBox1;
 		private System.Windows.Forms.PictureBox pictureBox2;
-		private string sConfigure=System.AppDomain.CurrentDomain.BaseDirectory.ToString()+"Configure.xml";
-		private string sAppDir=System.AppDomain.CurrentDomain.BaseDirectory.ToString();
+		private string sConfigure=System.AppDomain.CurrentDomain.BaseDirectory+"Configure.xml";
+		private string sAppDir=System.AppDomain.CurrentDomain.BaseDirectory;
 		private string sFilePath=System.Environment.GetEnvironmentVariable("TEMP")+"\\支票打印";
 		private System.Windows.Forms.TextBox txtPW;
 		private System.Windows.Forms.Label label1;
@@ -358,10 +358,10 @@ namespace CheckPrint
 				myWorksheet.Cells[22,7]=this.dateTimePicker1.Value;
 				// The leading apostrophe makes Excel keep the value as literal text. Money is
 				// written without one, so Excel may convert it.
-				if(this.txtReceiver.Text.ToString()=="")
+				if(this.txtReceiver.Text=="")
 					myWorksheet.Cells[23,7]=" ";
 				else
-					myWorksheet.Cells[23,7]="'"+this.txtReceiver.Text.ToString();
+					myWorksheet.Cells[23,7]="'"+this.txtReceiver.Text;
 				myWorksheet.Cells[24,7]=this.txtMoney.Text;
 				myWorksheet.Cells[25,7]="'"+this.txtUseFor.Text;
 				myWorksheet.Cells[6,9] = "'"+txtPW.Text;
