@@ -22,7 +22,7 @@ namespace CheckPrint
 		private System.Windows.Forms.Label UseForLbl;
 		private System.Windows.Forms.TextBox txtUseFor;
 		private System.Windows.Forms.TextBox txtReceiver;
-		private System.Windows.Forms.Button PriewView;
+		private System.Windows.Forms.Button PreviewButton;
 		private System.Windows.Forms.Button button1;
 		private System.Windows.Forms.Button SoftCorp;
 		private System.Windows.Forms.TextBox textBox1;
@@ -79,7 +79,7 @@ namespace CheckPrint
 			this.txtMoney = new System.Windows.Forms.TextBox();
 			this.UseForLbl = new System.Windows.Forms.Label();
 			this.txtUseFor = new System.Windows.Forms.TextBox();
-			this.PriewView = new System.Windows.Forms.Button();
+			this.PreviewButton = new System.Windows.Forms.Button();
 			this.button1 = new System.Windows.Forms.Button();
 			this.SoftCorp = new System.Windows.Forms.Button();
 			this.textBox1 = new System.Windows.Forms.TextBox();
@@ -164,14 +164,14 @@ namespace CheckPrint
 			this.txtUseFor.TabIndex = 6;
 			this.txtUseFor.Text = "";
 			// 
-			// PriewView
+			// PreviewButton
 			// 
-			this.PriewView.Location = new System.Drawing.Point(8, 136);
-			this.PriewView.Name = "PriewView";
-			this.PriewView.Size = new System.Drawing.Size(56, 24);
-			this.PriewView.TabIndex = 7;
-			this.PriewView.Text = "预览(&V)";
-			this.PriewView.Click += new System.EventHandler(this.PriewView_Click);
+			this.PreviewButton.Location = new System.Drawing.Point(8, 136);
+			this.PreviewButton.Name = "PreviewButton";
+			this.PreviewButton.Size = new System.Drawing.Size(56, 24);
+			this.PreviewButton.TabIndex = 7;
+			this.PreviewButton.Text = "预览(&V)";
+			this.PreviewButton.Click += new System.EventHandler(this.PreviewButton_Click);
 			// 
 			// button1
 			// 
@@ -260,7 +260,7 @@ namespace CheckPrint
 			this.Controls.Add(this.txtPW);
 			this.Controls.Add(this.label1);
 			this.Controls.Add(this.button1);
-			this.Controls.Add(this.PriewView);
+			this.Controls.Add(this.PreviewButton);
 			this.Controls.Add(this.dateTimePicker1);
 			this.Controls.Add(this.PrintButton);
 			this.Controls.Add(this.SoftCorp);
@@ -441,7 +441,7 @@ namespace CheckPrint
 		#endregion
 
 		#region//打印预览
-		private void PriewView_Click(object sender, System.EventArgs e)
+		private void PreviewButton_Click(object sender, System.EventArgs e)
 		{
 			OutPutButtonOperation("2");
 		}

@@ -87,7 +87,7 @@ namespace CheckPrint.Tests
 			Assert.AreEqual("日    期：收款公司：金    额：密码：用    途：不打印日期",
 				Find("Datelabel").Text+Find("Companylabel").Text+Find("MoneyLbl").Text+Find("label1").Text+Find("UseForLbl").Text+Find("NoPrintDate").Text);
 			Assert.AreEqual("预览(&V)打印(&P)软件开发公司网站(&F)退出(&Q)",
-				Find("PriewView").Text+Find("PrintButton").Text+Find("SoftCorp").Text+Find("button1").Text);
+				Find("PreviewButton").Text+Find("PrintButton").Text+Find("SoftCorp").Text+Find("button1").Text);
 			Assert.IsNotNull(((PictureBox)Find("pictureBox1")).Image);
 			Assert.IsNotNull(((PictureBox)Find("pictureBox2")).Image);
 			StringAssert.StartsWith("本软件属于免费软件！",Find("textBox1").Text);
@@ -137,7 +137,7 @@ namespace CheckPrint.Tests
 		{
 			ShowForm();
 			Enter("","100.00","货款","1234");
-			string listing=Click("PriewView");
+			string listing=Click("PreviewButton");
 			StringAssert.StartsWith("PrintPreview: ",listing);
 			// An empty 收款公司 is written as a single space
 			foreach(string cell in new string[]{"Cells[23,7] =  \n","Cells[24,7] = 100.00","Cells[25,7] = '货款","Cells[6,9] = '1234"})
@@ -153,16 +153,16 @@ namespace CheckPrint.Tests
 			string copy=Path.Combine(sTemp,"支票打印");
 
 			date.Value=new DateTime(2026,10,31);
-			Click("PriewView");
+			Click("PreviewButton");
 			Assert.AreEqual(File.ReadAllText(sAppDir+"M1"),File.ReadAllText(copy),"October");
 
 			date.Value=new DateTime(2026,11,1);
-			Click("PriewView");
+			Click("PreviewButton");
 			Assert.AreEqual(File.ReadAllText(sAppDir+"M2"),File.ReadAllText(copy),"November");
 
 			date.Value=new DateTime(2026,10,31);
 			((CheckBox)Find("NoPrintDate")).Checked=true;
-			Click("PriewView");
+			Click("PreviewButton");
 			Assert.AreEqual(File.ReadAllText(sAppDir+"M3"),File.ReadAllText(copy),"不打印日期");
 		}
 
